@@ -1,0 +1,67 @@
+using SAPBusinessObjects.WPF.Viewer.Constants;
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using QLLinhKien.BLL;
+
+namespace QLLinhKien.GUI.NhaSX
+{
+    /// <summary>
+    /// Interaction logic for HoaDonNhap.xaml
+    /// </summary>
+    public partial class HoaDonNhap : Window
+    {
+        /// <summary>
+        /// Receipt id given by the caller. Both handlers rebuild the report query from it.
+        /// </summary>
+        private string strMaPN;
+        Report_BLL rep = new Report_BLL();
+        public HoaDonNhap(string mapn)
+        {
+            strMaPN = mapn;
+            InitializeComponent();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Doubling single quotes keeps the id inside the SQL string literal. A null id is
+            // treated as empty.
+            string temp = "select TenNV, MaPN, NgayNhap, TenNSX, SoLuongNhap, DonGiaNhap, Thue, MaMH, TenMH  from View_PhieuNhap where MaPN = '" + (strMaPN ?? "").Replace("'", "''") + "' ";
+            DataSet ds = new DataSet();
+            
+            ds = rep.load(temp, "PhieuNhap");
+            CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
+            // The relative path is resolved against the process working directory, two folders up.
+            rpt.Load(@"..\..\CrystalReport\PhieuNhap.rpt");
+            rpt.SetDataSource(ds);
+            crystalReportsViewer1.ViewerCore.ReportSource = rpt;
+            crystalReportsViewer1.ToggleSidePanel = SidePanelKind.None;
+        }
+
+        private void cmdThoat_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
+        private void cmdIn_Click(object sender, RoutedEventArgs e)
+        {
+            // Printing reloads the data and rebuilds the report, and does not reuse the one built
+            // on load.
+            string temp = "select TenNV, MaPN, NgayNhap, TenNSX, SoLuongNhap, DonGiaNhap, Thue, MaMH, TenMH  from View_PhieuNhap where MaPN = '" + (strMaPN ?? "").Replace("'", "''") + "' ";
+            DataSet ds = new DataSet();
+
+            ds = rep.load(temp, "PhieuNhap");
+            CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
+            rpt.Load(@"..\..\CrystalReport\PhieuNhap.rpt");
+            rpt.SetDataSource(ds);
+            crystalReportsViewer1.ViewerCore.ReportSource = rpt;
+            crystalReportsViewer1.ToggleSidePanel = SidePanelKind.None;
+            // Parsing by name gives the same value as ExportFormatType.PortableDocFormat.
+            CrystalDecisions.Shared.ExportFormatType format = (CrystalDecisions.Shared.ExportFormatType)Enum.Parse(typeof(CrystalDecisions.Shared.ExportFormatType), "PortableDocFormat");
+            // The file name has no folder, so the PDF lands in the working directory.
+            rpt.ExportToDisk(format, "PhieuNhap_ '" + strMaPN + "'.pdf");
+        }
+    }
+}
