@@ -12,7 +12,7 @@ namespace QLLinhKien.BLL
         public DataSet load()
         {
             string strSQL;
-            strSQL = "select KHQuyen as [KH Quyền],LoaiQuyen as [Loại Quyền] from QUYEN where KHQuyen !='AD'";
+            strSQL = "select KHQuyen as [KHQuyền],LoaiQuyen as [Loại Quyền] from QUYEN where KHQuyen !='AD'";
             ds = getData.GetDataSet(strSQL);
             return ds;
         }
