@@ -42,6 +42,9 @@ namespace QLLinhKien
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            TK.Content = GUI.Variable.strUserAccount;
+            MaNV.Content = GUI.Variable.strMaNV;
+            TenNV.Content = GUI.Variable.strTenNV;
         }
 
     }

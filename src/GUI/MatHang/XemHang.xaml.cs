@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Data;
-using QLLinhKien.DTO;
 using QLLinhKien.BLL;
 using System.Text.RegularExpressions;
 

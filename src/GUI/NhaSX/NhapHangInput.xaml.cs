@@ -1,5 +1,6 @@
 using QLLinhKien.BLL;
 using QLLinhKien.DAL;
+using QLLinhKien.GUI.KhachHang;
 using System;
 using System.Data;
 using System.Windows;

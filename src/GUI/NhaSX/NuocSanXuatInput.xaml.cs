@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using QLLinhKien.DTO;
 using QLLinhKien.BLL;
 
 namespace QLLinhKien.GUI.NhaSX

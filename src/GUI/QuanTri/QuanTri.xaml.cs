@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Data;
-using QLLinhKien.DTO;
 using QLLinhKien.BLL;
 
 namespace QLLinhKien.GUI.QuanTri

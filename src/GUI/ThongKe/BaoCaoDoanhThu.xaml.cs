@@ -53,7 +53,7 @@ namespace QLLinhKien.GUI.ThongKe
             report.Load(@"..\..\CrystalReport\BaoCaoDoanhThu.rpt");
             report.SetDataSource(ds);
             this.crystalReportsViewer1.ViewerCore.ReportSource = report;
-            this.crystalReportsViewer1.ToggleSidePanel = Constants.SidePanelKind.None;
+            this.crystalReportsViewer1.ToggleSidePanel = SAPBusinessObjects.WPF.Viewer.Constants.SidePanelKind.None;
         }
 
         private void cmdIn_Click(object sender, RoutedEventArgs e)

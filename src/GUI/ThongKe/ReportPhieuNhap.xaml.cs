@@ -43,7 +43,7 @@ namespace QLLinhKien.GUI.ThongKe
             report.SetDataSource(ds);
 
             this.crystalReportsViewer1.ViewerCore.ReportSource = report;
-            crystalReportsViewer1.ToggleSidePanel = Constants.SidePanelKind.None;
+            crystalReportsViewer1.ToggleSidePanel = SAPBusinessObjects.WPF.Viewer.Constants.SidePanelKind.None;
         }
 
         private void cmdIn_Click(object sender, RoutedEventArgs e)
