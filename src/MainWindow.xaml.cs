@@ -1,9 +1,11 @@
+using System;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using QLLinhKien.BLL;
 using QLLinhKien.GUI;
+using QLLinhKien.GUI.QuanTri;
 
 namespace QLLinhKien
 {
@@ -14,6 +16,7 @@ namespace QLLinhKien
     {
         private QUANTRI_BLL quantri = new QUANTRI_BLL();
         private Utility util = new Utility();
+        private Backup_Restore backupRestore = new Backup_Restore();
         private Load load;
 
         public MainWindow()
@@ -54,6 +57,45 @@ namespace QLLinhKien
             MenuItem item = e.OriginalSource as MenuItem;
             if (item != null && item.Tag != null)
                 NavigationCommands.GoToPage.Execute(item.Tag, load);
+        }
+
+        private void mnuDoiMatKhau_Click(object sender, RoutedEventArgs e)
+        {
+            new SuaMatKhau(Variable.strUserAccount).ShowDialog();
+        }
+
+        private void mnuSaoLuu_Click(object sender, RoutedEventArgs e)
+        {
+            Microsoft.Win32.SaveFileDialog dlgSave = new Microsoft.Win32.SaveFileDialog();
+            dlgSave.Filter = "Backup (.bak)|*.bak";
+            if (dlgSave.ShowDialog() != true)
+                return;
+            try
+            {
+                backupRestore.backup(dlgSave.FileName);
+                MessageBox.Show("Sao lưu dữ liệu thành công", "Thông Báo");
+            }
+            catch (Exception x)
+            {
+                MessageBox.Show("Lỗi :" + x.Message, "Thông Báo");
+            }
+        }
+
+        private void mnuPhucHoi_Click(object sender, RoutedEventArgs e)
+        {
+            Microsoft.Win32.OpenFileDialog dlgOpen = new Microsoft.Win32.OpenFileDialog();
+            dlgOpen.Filter = "Backup (.bak)|*.bak";
+            if (dlgOpen.ShowDialog() != true)
+                return;
+            try
+            {
+                backupRestore.restore(dlgOpen.FileName);
+                MessageBox.Show("Phục hồi dữ liệu thành công", "Thông Báo");
+            }
+            catch (Exception x)
+            {
+                MessageBox.Show("Lỗi :" + x.Message, "Thông Báo");
+            }
         }
     }
 }

@@ -179,7 +179,8 @@ namespace QLLinhKien.Tests
         {
             Utility util = new Utility();
             Assert.Equal("21232f297a57a5a743894a0e4a801fc3", util.Encrypt("admin"));
-            Assert.Equal(Query("select MatKhau from QUANTRI where TaiKhoan = 'admin'").Rows[0][0], util.Encrypt("admin"));
+            // the first sign-in, as MainWindow checks it
+            Assert.Equal(new QUANTRI_BLL().loadTK("admin").Tables[0].Rows[0]["MatKhau"], util.Encrypt("admin"));
             Assert.Equal("209,000", util.RoundedMoney(209000.4.ToString()));
             Assert.Equal("1,234,568", util.RoundedMoney(1234567.6.ToString()));
             Assert.Equal("1234568", util.RemoveComma("1,234,568"));

@@ -81,6 +81,7 @@ namespace QLLinhKien.GUI.MatHang
         private void btnHoaDon_Click(object sender, RoutedEventArgs e)
         {
             ReportPhieuXuat frm = new ReportPhieuXuat();
+            new Window { Title = "Phiếu Xuất", Content = frm, SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterScreen }.ShowDialog();
         }
     }
 }

@@ -50,6 +50,8 @@ namespace QLLinhKien.GUI.NhaSX
                 string strNuocSXCode = util.GenerateCode("NUOCSX", "MaNuocSX");
                 nuocsx.insertNUOCSX(strNuocSXCode, this.cbNuocSX.SelectedValue.ToString());
             }
+            dgNuocSX.ItemsSource = nuocsx.load().Tables[0].DefaultView;
+            this.Close();
         }
 
         private void btnHuy_Click(object sender, RoutedEventArgs e)
