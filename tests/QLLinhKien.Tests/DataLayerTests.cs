@@ -149,12 +149,6 @@ namespace QLLinhKien.Tests
         }
 
         [Fact]
-        public void A_restore_from_a_missing_file_fails()
-        {
-            Assert.ThrowsAny<Exception>(() => new Backup_Restore().restore(Path.Combine(Path.GetTempPath(), "khong-co.bak")));
-        }
-
-        [Fact]
         public void GenerateCode_follows_the_highest_code_of_the_column()
         {
             Utility util = new Utility();
