@@ -85,7 +85,8 @@ namespace QLLinhKien.BLL
         /// </summary>
         public DataTable SearchPaidMin(DataTable table, string value, string column)
         {
-            return SearchPaid(table, column, number => number >= double.Parse(value, CultureInfo.InvariantCulture));
+            double min = double.Parse(value, CultureInfo.InvariantCulture);
+            return SearchPaid(table, column, number => number >= min);
         }
 
         /// <summary>
@@ -93,7 +94,8 @@ namespace QLLinhKien.BLL
         /// </summary>
         public DataTable SearchPaidMax(DataTable table, string value, string column)
         {
-            return SearchPaid(table, column, number => number <= double.Parse(value, CultureInfo.InvariantCulture));
+            double max = double.Parse(value, CultureInfo.InvariantCulture);
+            return SearchPaid(table, column, number => number <= max);
         }
 
         private DataTable SearchPaid(DataTable table, string column, Func<double, bool> keep)
