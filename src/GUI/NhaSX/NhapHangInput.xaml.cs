@@ -89,8 +89,9 @@ namespace QLLinhKien.GUI.NhaSX
 
         private void txtTenMH_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // With an empty or blank search box, the full list from loadTenMH is shown unfiltered.
-            DataTable dt = mathang.loadTenMH().Tables[0];
+            // With an empty or blank search box, this manufacturer's full list from loadTenMH_NSX
+            // is shown unfiltered.
+            DataTable dt = mathang.loadTenMH_NSX(mansx).Tables[0];
             if (txtTenMH.Text.Trim() != "")
             {
                 dt = util.SearchInDataTable(dt, txtTenMH.Text, "Tên Mặt Hàng");

@@ -64,6 +64,7 @@ namespace QLLinhKien.GUI.QuanTri
             {
                 // Rows are deleted one by one in selection order; the first admin row met stops
                 // the loop, so rows before it stay deleted and rows after it are left untouched.
+                // Either way the list is reloaded afterwards.
                 for (int i = 0; i < dtgTaiKhoan.SelectedItems.Count; i++)
                 {
                     DataRowView dr = dtgTaiKhoan.SelectedItems[i] as DataRowView;
@@ -75,11 +76,12 @@ namespace QLLinhKien.GUI.QuanTri
                         if (quantri.getPower(tk).Tables[0].Rows[0]["KHQuyền"].ToString().Trim() == "AD")
                         {
                             MessageBox.Show("Không thể xóa tài khoản Admin", "Thông Báo");
-                            return;
+                            break;
                         }
                         else { quantri.deleteQT(tk); }
                     }
                 }
+                dtgTaiKhoan.ItemsSource = quantri.load().Tables[0].DefaultView;
             }
         }
 
