@@ -16,7 +16,7 @@ namespace QLLinhKien.BLL
             return ds;
         }
 
-        #region Thêm sửa xóa nhân viên
+        #region Thêm sửa nhân viên
         public void insertNV(string manv, string tennv, string cmnd, string diachi, string dienthoai, string macv)
         {
             SqlParameter[] sp = new SqlParameter[6];
@@ -40,16 +40,6 @@ namespace QLLinhKien.BLL
             sp[5] = new SqlParameter("@dienthoai", dienthoai);
             sp[6] = new SqlParameter("@macv", macv);
             getData.MyExecuteNonQuery("updateNV", sp);
-        }
-
-        /// <summary>
-        /// Xóa nhân viên cùng các tài khoản của nhân viên đó.
-        /// </summary>
-        public void deleteNV(string manv)
-        {
-            SqlParameter[] sp = new SqlParameter[1];
-            sp[0] = new SqlParameter("@manv", manv);
-            getData.MyExecuteNonQuery("deleteNV", sp);
         }
         #endregion
     }

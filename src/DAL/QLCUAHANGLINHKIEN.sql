@@ -167,10 +167,6 @@ GO
 create procedure updateNV @manv_prev varchar(10), @manv varchar(10), @tennv nvarchar(100), @cmnd varchar(20), @diachi nvarchar(200), @dienthoai varchar(20), @macv varchar(10) as
 update NHANVIEN set MaNV = @manv, TenNV = @tennv, CMND = @cmnd, DiaChi = @diachi, DienThoai = @dienthoai, MaCV = @macv where MaNV = @manv_prev
 GO
-create procedure deleteNV @manv varchar(10) as
-delete from QUANTRI where MaNV = @manv;
-delete from NHANVIEN where MaNV = @manv
-GO
 create procedure insertCV @macv varchar(10), @tencv nvarchar(50), @hesoluong float, @khquyen varchar(10) as
 insert into CHUCVU (MaCV, TenCV, HeSoLuong, KHQuyen) values (@macv, @tencv, @hesoluong, @khquyen)
 GO

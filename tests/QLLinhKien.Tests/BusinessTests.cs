@@ -46,11 +46,13 @@ namespace QLLinhKien.Tests
             Assert.Equal(new object[] { "CV002", "Thu ngan", 2.5, "QL" }, chucvu.load().Tables[0].Rows[1].ItemArray);
             Assert.Equal("QL", chucvu.loadQuyen("CV002").Tables[0].Rows[0][1]);
 
-            new NHANVIEN_BLL().insertNV("NV002", "Tran Thi C", "111222333", "Hue", "0900000000", "CV002");
+            NHANVIEN_BLL nhanvien = new NHANVIEN_BLL();
+            nhanvien.insertNV("NV002", "Tran Thi C", "111222333", "Hue", "0900000000", "CV002");
             Assert.False(chucvu.deleteCV("CV002"));
             Assert.Equal(2, chucvu.load().Tables[0].Rows.Count);
 
-            new NHANVIEN_BLL().deleteNV("NV002");
+            // as NhanVienInput moves the employee to another position
+            nhanvien.updateNV("NV002", "NV002", "Tran Thi C", "111222333", "Hue", "0900000000", "CV001");
             Assert.True(chucvu.deleteCV("CV002"));
             Assert.Equal(1, chucvu.load().Tables[0].Rows.Count);
         }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
@@ -45,28 +44,6 @@ namespace QLLinhKien.GUI.NhanVien
             newWindow.txtDienThoai.Text = selected.Row[4].ToString();
             newWindow.cbChucVu.SelectedValue = selected.Row[5].ToString();
             newWindow.ShowDialog();
-        }
-
-        private void btnXoa_Click(object sender, RoutedEventArgs e)
-        {
-            if (dtgNhanVien.SelectedItems.Count == 0)
-            {
-                MessageBox.Show("Hãy chọn nhân viên cần xóa", "Thông Báo");
-                return;
-            }
-            // Codes are collected first, then deleted; the grid is reloaded once.
-            List<string> lstMaNV = new List<string>();
-            foreach (object item in dtgNhanVien.SelectedItems)
-            {
-                DataRowView row = item as DataRowView;
-                if (row != null)
-                    lstMaNV.Add(row.Row[0].ToString());
-            }
-            foreach (string ma in lstMaNV)
-            {
-                nhanvien.deleteNV(ma);
-            }
-            dtgNhanVien.ItemsSource = nhanvien.load().Tables[0].DefaultView;
         }
 
         private void btnCapTaiKhoan_Click(object sender, RoutedEventArgs e)
