@@ -49,10 +49,15 @@ namespace QLLinhKien.DAL
                 cmd.Parameters.Add(tp);
             }
             conn.Open();
-            // If ExecuteNonQuery throws, Close is not reached and the shared connection stays
-            // open.
-            cmd.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                // Closed also when the command throws, so the shared connection can open again.
+                conn.Close();
+            }
         }
         public void RunSql(string sql)
         {
@@ -61,8 +66,14 @@ namespace QLLinhKien.DAL
             // Commands taking more than 5 seconds time out.
             cmd.CommandTimeout = 5;
             conn.Open();
-            cmd.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
 
     }

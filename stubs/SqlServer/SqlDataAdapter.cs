@@ -1,6 +1,6 @@
 // Stand-in for SQL Server's SqlDataAdapter (see README, stubs/SqlServer). Fill opens and closes a closed
 // connection itself, and gives columns the types SQL Server would: int as Int32, float as Double,
-// datetime as DateTime.
+// datetime as DateTime, and a repeated column name a number after it.
 using System.Collections.Generic;
 using System.Globalization;
 using Microsoft.Data.Sqlite;
@@ -43,7 +43,12 @@ namespace System.Data.SqlClient
                 }
                 DataTable table = dataSet.Tables.Contains(srcTable) ? dataSet.Tables[srcTable] : dataSet.Tables.Add(srcTable);
                 for (int i = 0; i < reader.FieldCount; i++)
-                    table.Columns.Add(reader.GetName(i), ColumnType(declared[i], rows, i));
+                {
+                    string name = reader.GetName(i);
+                    for (int n = 1; table.Columns.Contains(name); n++)
+                        name = reader.GetName(i) + n;
+                    table.Columns.Add(name, ColumnType(declared[i], rows, i));
+                }
                 foreach (object[] values in rows)
                 {
                     for (int i = 0; i < values.Length; i++)

@@ -44,6 +44,8 @@ namespace QLLinhKien.Tests
             Assert.Equal("Intel", note["Nhà Sản Xuất"]);
             Assert.Equal(new object[] { "MH001", "Core i5", 5, 100000.0 }, phieunhap.loadHangNhap("PN001").Tables[0].Rows[0].ItemArray);
             Assert.Equal(new DateTime(2026, 12, 14), phieunhap.load().Tables[0].Rows[0]["Ngày Nhập"]);
+            // the view's maker and the joined maker's both named TenNSX
+            Assert.Equal("Intel", phieunhap.ReportPN("PN001").Tables[0].Rows[0]["TenNSX1"]);
 
             DataTable stock = Query("select MaMH, SoLuongTon from View_HangTon order by MaMH");
             Assert.Equal(new object[] { "MH001", 5 }, stock.Rows[0].ItemArray);
@@ -146,6 +148,16 @@ namespace QLLinhKien.Tests
             new Backup_Restore().restore(file);
             Assert.Equal("Core i5", mathang.load().Tables[0].Rows[0]["Tên Mặt Hàng"]);
             File.Delete(file);
+        }
+
+        [Fact]
+        public void A_failed_restore_leaves_the_program_able_to_save()
+        {
+            string missing = Path.Combine(Path.GetTempPath(), "qllinhkien-" + Guid.NewGuid() + ".bak");
+            Assert.ThrowsAny<Exception>(() => new Backup_Restore().restore(missing));
+
+            new KHACHHANG_BLL().insertKH("KH001", "Nguyen Van A", "123456789", "Ha Noi", "0901234567");
+            Assert.Single(new KHACHHANG_BLL().load().Tables[0].Rows);
         }
 
         [Fact]
