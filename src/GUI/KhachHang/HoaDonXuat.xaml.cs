@@ -28,6 +28,8 @@ namespace QLLinhKien.GUI.KhachHang
             report.SetDataSource(dts);
             crystalReportsViewer1.ViewerCore.ReportSource = report;
             crystalReportsViewer1.ToggleSidePanel = SAPBusinessObjects.WPF.Viewer.Constants.SidePanelKind.GroupTree;
+            // The shown report is disposed when the window closes.
+            Closed += delegate { report.Dispose(); };
         }
 
         private void cmdThoat_Click(object sender, RoutedEventArgs e)
@@ -50,6 +52,7 @@ namespace QLLinhKien.GUI.KhachHang
             // The PDF is written to the working directory. For code PX01 the file is named
             // "PhieuXuat_ 'PX01'.pdf", quotes and space included.
             report.ExportToDisk(format, "PhieuXuat_ '" + strMaPX + "'.pdf");
+            report.Dispose();
         }
     }
 }

@@ -22,7 +22,8 @@ namespace QLLinhKien.GUI.KhachHang
         public bool CheckCondition()
         {
             bool check = false;
-            // Digits only, so signs, inner spaces and decimals are rejected.
+            // Digits only, so signs, inner spaces and decimals are rejected, and the number must
+            // fit in an int.
             string pattern1 = @"^(\d+)$";
             Regex objec1 = new Regex(pattern1);
             if (txtSoLuong.Text.Trim() == "")
@@ -33,7 +34,7 @@ namespace QLLinhKien.GUI.KhachHang
                 txtSoLuong.Focus();
                 return check;
             }
-            else if (!objec1.IsMatch(txtSoLuong.Text.Trim()))
+            else if (!objec1.IsMatch(txtSoLuong.Text.Trim()) || !Int32.TryParse(txtSoLuong.Text.Trim(), out int soluong))
             {
                 check = true;
                 MessageBox.Show("Số lượng bán phải là số nguyên", "Thông Báo");

@@ -39,8 +39,8 @@ namespace QLLinhKien.GUI.MatHang
         /// </summary>
         private String pathHA = "";
         /// <summary>
-        /// Source file chosen in the picture dialog; empty until the dialog is used, and set even
-        /// when the dialog is cancelled.
+        /// Source file chosen in the picture dialog; empty until a file is chosen, and kept when
+        /// the dialog is later cancelled.
         /// </summary>
         private String pathHAsau = "";
         /// <summary>
@@ -249,7 +249,7 @@ namespace QLLinhKien.GUI.MatHang
                                             else
                                             {
                                                 // Warranty is limited to 120 months.
-                                                if (Int32.Parse(txtThoiGianBH.Text.Trim()) > 120)
+                                                if (Double.Parse(txtThoiGianBH.Text.Trim()) > 120)
                                                 {
                                                     error = true;
                                                     MessageBox.Show("Thời gian bảo hành vượt quá thời gian bảo hành tối đa", "Thông Báo");
@@ -398,9 +398,8 @@ namespace QLLinhKien.GUI.MatHang
                     {
                         if (pathHAsau == "")
                         {
-                            // These checks test the Image control, not its Source, so a cleared
-                            // picture still counts as present.
-                            if (imgHinhAnh==null)
+                            // A picture cleared with the delete button has no Source.
+                            if (imgHinhAnh.Source == null)
                             {
                                 if (File.Exists(pathHA) == true)
                                 {
@@ -410,7 +409,7 @@ namespace QLLinhKien.GUI.MatHang
                         }
                         else
                         {
-                            if (imgHinhAnh !=null)
+                            if (imgHinhAnh.Source != null)
                             {
                                 //xoa file hinh anh cu
                                 if (File.Exists(pathHA) == true)
@@ -418,10 +417,10 @@ namespace QLLinhKien.GUI.MatHang
                                     File.Delete(pathHA);
                                 }
 
-                                // The picture is stored under the new key, while the delete above
-                                // and the reload below use the path from the constructor code.
+                                // The picture is stored and reloaded under the new key, while the
+                                // delete above uses the path from the constructor code.
                                 File.Copy(pathHAsau, appStartPath + "\\Image\\" + MaMH.Trim() + ".jpg", true);
-                                imgHinhAnh.Source = new BitmapImage(new Uri(@pathHA, UriKind.Absolute));
+                                imgHinhAnh.Source = new BitmapImage(new Uri(appStartPath + "\\Image\\" + MaMH.Trim() + ".jpg", UriKind.Absolute));
                             }
                             else
                             {
@@ -432,9 +431,9 @@ namespace QLLinhKien.GUI.MatHang
                             }
                         }
                     }
-                    catch
+                    catch (Exception x)
                     {
-                     
+                        MessageBox.Show("Lỗi :" + x.Message, "Thông Báo");
                     }
                 }
                 // Reloads the whole product list into the caller's grid so it shows the saved row.
@@ -492,11 +491,14 @@ namespace QLLinhKien.GUI.MatHang
                 try
                 {
                     // OpenFile tests that the file can be read before the image is built from its
-                    // path.
-                    if (dlgOpen.OpenFile() != null)
+                    // path; the stream is closed again so the file is not kept locked.
+                    Stream anh = dlgOpen.OpenFile();
+                    if (anh != null)
                     {
+                        anh.Close();
                         imgHinhAnh.Source = new BitmapImage(new Uri(@dlgOpen.FileName, UriKind.Absolute));
                     }
+                    pathHAsau = dlgOpen.FileName;
                 }
                 catch (Exception xe)
                 {
@@ -511,9 +513,6 @@ namespace QLLinhKien.GUI.MatHang
             {
                 btnHinhAnh.Content = "Tải Ảnh";
             }
-            // Runs even when the dialog is cancelled, then FileName is empty and save treats it as
-            // no file chosen.
-            pathHAsau = dlgOpen.FileName;
         }
 
         /// <summary>

@@ -22,6 +22,8 @@ namespace QLLinhKien.GUI.NhaSX
         {
             strMaPN = mapn;
             InitializeComponent();
+            // The report shown last is disposed when the window closes.
+            Closed += delegate { (crystalReportsViewer1.ViewerCore.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument)?.Dispose(); };
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -56,6 +58,8 @@ namespace QLLinhKien.GUI.NhaSX
             CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
             rpt.Load(@"..\..\CrystalReport\PhieuNhap.rpt");
             rpt.SetDataSource(ds);
+            // The report built on load, or by the print before, is disposed as this one replaces it.
+            (crystalReportsViewer1.ViewerCore.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument)?.Dispose();
             crystalReportsViewer1.ViewerCore.ReportSource = rpt;
             crystalReportsViewer1.ToggleSidePanel = SidePanelKind.None;
             // Parsing by name gives the same value as ExportFormatType.PortableDocFormat.

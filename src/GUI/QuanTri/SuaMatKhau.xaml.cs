@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -22,10 +23,20 @@ namespace QLLinhKien.GUI.QuanTri
         private bool CheckCondition()
         {
             bool result = false;
+            DataTable tk = quantri.loadTK(strTaiKhoan).Tables[0];
             if (this.pBMatKhauCu.Password.Trim() == "")
             {
                 result = true;
                 MessageBox.Show("Chưa nhập mật khẩu cũ", "Thông Báo");
+                this.pBMatKhauCu.Background = Brushes.Yellow;
+                this.pBMatKhauCu.Focus();
+                return result;
+            }
+            else if (tk.Rows.Count == 0 || tk.Rows[0]["MatKhau"].ToString().Trim() != util.Encrypt(this.pBMatKhauCu.Password))
+            {
+                // Mật khẩu cũ so với mật khẩu đã lưu, như khi đăng nhập.
+                result = true;
+                MessageBox.Show("Mật khẩu cũ không chính xác", "Thông Báo");
                 this.pBMatKhauCu.Background = Brushes.Yellow;
                 this.pBMatKhauCu.Focus();
                 return result;

@@ -52,6 +52,8 @@ namespace QLLinhKien.GUI.ThongKe
            
             report.Load(@"..\..\CrystalReport\BaoCaoDoanhThu.rpt");
             report.SetDataSource(ds);
+            // The report shown before is disposed, so its engine job is released.
+            (crystalReportsViewer1.ViewerCore.ReportSource as ReportDocument)?.Dispose();
             this.crystalReportsViewer1.ViewerCore.ReportSource = report;
             this.crystalReportsViewer1.ToggleSidePanel = SAPBusinessObjects.WPF.Viewer.Constants.SidePanelKind.None;
         }
@@ -74,6 +76,7 @@ namespace QLLinhKien.GUI.ThongKe
             
             ExportFormatType exportFormat = (ExportFormatType)Enum.Parse(typeof(ExportFormatType), "PortableDocFormat");
             report.ExportToDisk(exportFormat,"DoanhThu.pdf");
+            report.Dispose();
         }
     }
 }

@@ -63,6 +63,8 @@ namespace QLLinhKien.GUI.ThongKe
             // app starts two folders below the project.
             baocao.Load(@"..\..\CrystalReport\BaoCaoHangBanChay.rpt");
             baocao.SetDataSource(ds);
+            // The report shown before is disposed, so its engine job is released.
+            (crystalReportsViewer1.ViewerCore.ReportSource as ReportDocument)?.Dispose();
             crystalReportsViewer1.ViewerCore.ReportSource = baocao;
             // Opens the group tree panel each time a report is shown.
             crystalReportsViewer1.ToggleSidePanel =

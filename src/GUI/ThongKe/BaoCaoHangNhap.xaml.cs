@@ -54,6 +54,8 @@ namespace QLLinhKien.GUI.ThongKe
             // when run from a build output folder two levels deep.
             cryRpt.Load(@"..\..\CrystalReport\BaoCaoNhapHang.rpt");
             cryRpt.SetDataSource(dsBaoCao);
+            // The report shown before is disposed, so its engine job is released.
+            (crystalReportsViewer1.ViewerCore.ReportSource as ReportDocument)?.Dispose();
             crystalReportsViewer1.ViewerCore.ReportSource = cryRpt;
             // Hides the side panel after the source is set, on every view.
             crystalReportsViewer1.ToggleSidePanel = SAPBusinessObjects.WPF.Viewer.Constants.SidePanelKind.None;

@@ -31,6 +31,8 @@ namespace QLLinhKien.GUI.ThongKe
             // Relative to the working directory, like the goods-received report.
             cryRpt.Load(@"..\..\CrystalReport\BaoCaoHangTon.rpt");
             cryRpt.SetDataSource(dsBaoCao);
+            // The report shown before is disposed, so its engine job is released.
+            (crystalReportsViewer1.ViewerCore.ReportSource as ReportDocument)?.Dispose();
             crystalReportsViewer1.ViewerCore.ReportSource = cryRpt;
             crystalReportsViewer1.ToggleSidePanel = SAPBusinessObjects.WPF.Viewer.Constants.SidePanelKind.None;
         }

@@ -42,6 +42,8 @@ namespace QLLinhKien.GUI.ThongKe
             report.Load(@"..\..\CrystalReport\PhieuNhap.rpt");
             report.SetDataSource(ds);
 
+            // The report shown before is disposed, so its engine job is released.
+            (crystalReportsViewer1.ViewerCore.ReportSource as ReportDocument)?.Dispose();
             this.crystalReportsViewer1.ViewerCore.ReportSource = report;
             crystalReportsViewer1.ToggleSidePanel = SAPBusinessObjects.WPF.Viewer.Constants.SidePanelKind.None;
         }

@@ -38,6 +38,8 @@ namespace QLLinhKien.GUI.ThongKe
             // This relative path resolves against the current working directory, two levels up.
             rpt.Load("..\\..\\CrystalReport\\PhieuXuat.rpt");
             rpt.SetDataSource(dt);
+            // The report shown before is disposed, so its engine job is released.
+            (crystalReportsViewer1.ViewerCore.ReportSource as ReportDocument)?.Dispose();
             crystalReportsViewer1.ViewerCore.ReportSource = rpt;
             crystalReportsViewer1.ToggleSidePanel = SAPBusinessObjects.WPF.Viewer.Constants.SidePanelKind.None;
         }
