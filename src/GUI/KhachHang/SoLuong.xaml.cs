@@ -42,7 +42,7 @@ namespace QLLinhKien.GUI.KhachHang
                 txtSoLuong.Focus();
                 return check;
             }
-            else if (Int32.Parse(txtSoLuong.Text.Trim()) == 0)
+            else if (soluong == 0)
             {
                 check = true;
                 MessageBox.Show("Số lượng bán phải lớn hơn 0", "Thông Báo");
