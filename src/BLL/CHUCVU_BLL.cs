@@ -42,10 +42,10 @@ namespace QLLinhKien.BLL
             getData.MyExecuteNonQuery("insertCV", sp);
         }
 
-        public void updateCV(string _prev, string macv, string tencv, string hesoluong, string quyen)
+        public void updateCV(string macv_prev, string macv, string tencv, string hesoluong, string quyen)
         {
             SqlParameter[] sp = new SqlParameter[5];
-            sp[0] = new SqlParameter("@macv_prev", _prev);
+            sp[0] = new SqlParameter("@macv_prev", macv_prev);
             sp[1] = new SqlParameter("@macv", macv);
             sp[2] = new SqlParameter("@tencv", tencv);
             sp[3] = new SqlParameter("@hesoluong", hesoluong);

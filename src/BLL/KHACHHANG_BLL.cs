@@ -34,10 +34,10 @@ namespace QLLinhKien.BLL
         /// <summary>
         /// Điện thoại đứng trước địa chỉ, như KhachHangInput gọi.
         /// </summary>
-        public void updateKH(string _prev, string makh, string tenkh, string cmnd, string dienthoai, string diachi)
+        public void updateKH(string makh_prev, string makh, string tenkh, string cmnd, string dienthoai, string diachi)
         {
             SqlParameter[] sp = new SqlParameter[6];
-            sp[0] = new SqlParameter("@makh_prev", _prev);
+            sp[0] = new SqlParameter("@makh_prev", makh_prev);
             sp[1] = new SqlParameter("@makh", makh);
             sp[2] = new SqlParameter("@tenkh", tenkh);
             sp[3] = new SqlParameter("@cmnd", cmnd);

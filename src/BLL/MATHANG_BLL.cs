@@ -63,7 +63,7 @@ namespace QLLinhKien.BLL
             getData.MyExecuteNonQuery("insertMH", sp);
         }
 
-        public void updateMH(string _prev, string mamh, string maloai, string tenmh, string mansx, string giamua, string giaban, string thue, string tgbaohanh, string manuocsx)
+        public void updateMH(string mamh_prev, string mamh, string maloai, string tenmh, string mansx, string giamua, string giaban, string thue, string tgbaohanh, string manuocsx)
         {
             // The old code @mamh_prev goes in slot 0 and the new values in slots 1 to 9, so the
             // key itself can be changed.
@@ -77,7 +77,7 @@ namespace QLLinhKien.BLL
             sp[7] = new SqlParameter("@thue", float.Parse(thue));
             sp[8] = new SqlParameter("@tgbaohanh", tgbaohanh);
             sp[9] = new SqlParameter("@manuocsx", manuocsx);
-            sp[0] = new SqlParameter("@mamh_prev", _prev);
+            sp[0] = new SqlParameter("@mamh_prev", mamh_prev);
             getData.MyExecuteNonQuery("updateMH", sp);
         }
 

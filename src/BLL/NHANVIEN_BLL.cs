@@ -29,10 +29,10 @@ namespace QLLinhKien.BLL
             getData.MyExecuteNonQuery("insertNV", sp);
         }
 
-        public void updateNV(string _prev, string manv, string tennv, string cmnd, string diachi, string dienthoai, string macv)
+        public void updateNV(string manv_prev, string manv, string tennv, string cmnd, string diachi, string dienthoai, string macv)
         {
             SqlParameter[] sp = new SqlParameter[7];
-            sp[0] = new SqlParameter("@manv_prev", _prev);
+            sp[0] = new SqlParameter("@manv_prev", manv_prev);
             sp[1] = new SqlParameter("@manv", manv);
             sp[2] = new SqlParameter("@tennv", tennv);
             sp[3] = new SqlParameter("@cmnd", cmnd);

@@ -25,10 +25,10 @@ namespace QLLinhKien.BLL
             getData.MyExecuteNonQuery("insertNUOCSX", sp);
         }
 
-        public void updateNUOCSX(string _prev, string manuocsx, string tennuocsx)
+        public void updateNUOCSX(string manuocsx_prev, string manuocsx, string tennuocsx)
         {
             SqlParameter[] sp = new SqlParameter[3];
-            sp[0] = new SqlParameter("@manuocsx_prev", _prev);
+            sp[0] = new SqlParameter("@manuocsx_prev", manuocsx_prev);
             sp[1] = new SqlParameter("@manuocsx", manuocsx);
             sp[2] = new SqlParameter("@tennuocsx", tennuocsx);
             getData.MyExecuteNonQuery("updateNUOCSX", sp);

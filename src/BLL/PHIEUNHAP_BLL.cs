@@ -52,14 +52,14 @@ namespace QLLinhKien.BLL
             getdata.MyExecuteNonQuery("insertPN", pas);
         }
 
-        public void updatePN(string _prev, String mapn, String ngaynhap, String manv, String mansx)//update bảng phiếu nhập
+        public void updatePN(string mapn_prev, String mapn, String ngaynhap, String manv, String mansx)//update bảng phiếu nhập
         {
             SqlParameter[] pas = new SqlParameter[5];
             pas[0] = new SqlParameter("@mapn", mapn);
             pas[1] = new SqlParameter("@ngaynhap", Convert.ToDateTime(ngaynhap));
             pas[2] = new SqlParameter("@manv", manv);
             pas[3] = new SqlParameter("@mansx", mansx);
-            pas[4] = new SqlParameter("@mapn_prev", _prev);
+            pas[4] = new SqlParameter("@mapn_prev", mapn_prev);
 
             getdata.MyExecuteNonQuery("updatePN", pas);
 

@@ -52,10 +52,10 @@ namespace QLLinhKien.BLL
             getData.MyExecuteNonQuery("insertQT", sp);
         }
 
-        public void updateQT(string _prev, string taikhoan, string matkhau, string manv, string quyen)
+        public void updateQT(string taikhoan_prev, string taikhoan, string matkhau, string manv, string quyen)
         {
             SqlParameter[] sp = new SqlParameter[5];
-            sp[0] = new SqlParameter("@taikhoan_prev", _prev);
+            sp[0] = new SqlParameter("@taikhoan_prev", taikhoan_prev);
             sp[1] = new SqlParameter("@taikhoan", taikhoan);
             sp[2] = new SqlParameter("@matkhau", matkhau);
             sp[3] = new SqlParameter("@manv", manv);
