@@ -46,7 +46,7 @@ namespace QLLinhKien.BLL
             getData.MyExecuteNonQuery("updateKH", sp);
         }
 
-        public void deletKH(string makh)
+        public void deleteKH(string makh)
         {
             SqlParameter[] sp = new SqlParameter[1];
             sp[0] = new SqlParameter("@makh", makh);

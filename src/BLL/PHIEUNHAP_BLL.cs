@@ -87,7 +87,7 @@ namespace QLLinhKien.BLL
             getdata.MyExecuteNonQuery("insertCTPN", pas);
         }
 
-        public void insertCTPN(String mapn_prev, String mamh_prev, String mapn, String mamh, string soluongnhap, string dongianhap, string thue)//update vào bảng chi tiết phiếu nhập
+        public void updateCTPN(String mapn_prev, String mamh_prev, String mapn, String mamh, string soluongnhap, string dongianhap, string thue)//update vào bảng chi tiết phiếu nhập
         {
             SqlParameter[] pas = new SqlParameter[7];
             pas[0] = new SqlParameter("@mapn", mapn);
@@ -101,7 +101,7 @@ namespace QLLinhKien.BLL
             getdata.MyExecuteNonQuery("updateCTPN", pas);
         }
 
-        public void updateCTPN (String mapn,String mamh)//xóa khỏi bảng chi tiết phiếu nhập
+        public void deleteCTPN (String mapn,String mamh)//xóa khỏi bảng chi tiết phiếu nhập
         {
             SqlParameter[] pas = new SqlParameter[2];
             pas[0] = new SqlParameter("@mapn", mapn);

@@ -7,7 +7,7 @@ using Xunit;
 namespace QLLinhKien.Tests
 {
     /// <summary>
-    /// The jobs of the business classes that the screens call, joined as the screens join them.
+    /// What the screens do through the business classes, called in the order the screens call them.
     /// </summary>
     public class BusinessTests : DatabaseTest
     {
@@ -21,7 +21,7 @@ namespace QLLinhKien.Tests
             khbll.updateKH(ma, ma, "Nguyen Van B", "987654321", "0912345678", "Da Nang");
 
             Assert.Equal(new object[] { "KH001", "Nguyen Van B", "987654321", "Da Nang", "0912345678" }, khbll.load().Tables[0].Rows[0].ItemArray);
-            khbll.deletKH(ma);
+            khbll.deleteKH(ma);
             Assert.Empty(khbll.load().Tables[0].Rows);
         }
 

@@ -101,7 +101,7 @@ namespace QLLinhKien.GUI.KhachHang
                 }
                 foreach (string ma in lstMaKH)
                 {
-                    khbll.deletKH(ma);
+                    khbll.deleteKH(ma);
                 }
                 // The reload shows every customer and drops any search filter that was applied.
                 dtgKhachHang.ItemsSource = khbll.load().Tables[0].DefaultView;
