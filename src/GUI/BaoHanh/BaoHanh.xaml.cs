@@ -32,23 +32,23 @@ namespace QLLinhKien.GUI.BaoHanh
             }
             else
             {
-                string mapnh = "";
+                string mapbh = "";
                 // SelectedItem is only one of the selected rows, so one slip opens even when
                 // several are chosen.
                 DataRowView drv = dtgPhieuBH.SelectedItem as DataRowView;
                 if (drv != null)
                 {
                     // Column 0 is taken as the slip code here and in the delete handler.
-                    mapnh = drv.Row[0].ToString();
+                    mapbh = drv.Row[0].ToString();
                 }
                 ViewBaoHanh vbh = new ViewBaoHanh();
                 DataTable dt =new DataTable();
                 dt = phieubh.load().Tables[0];
-                // The first row is kept when no row's first column equals mapnh.
+                // The first row is kept when no row's first column equals mapbh.
                 DataRow row = dt.Rows[0];
                 foreach (DataRow r in dt.Rows)
                 {
-                    if (r[0].ToString() == mapnh)
+                    if (r[0].ToString() == mapbh)
                     {
                         row = r;
                         break;
@@ -58,7 +58,7 @@ namespace QLLinhKien.GUI.BaoHanh
                 vbh.lblTenNV.Content = row["Tên Nhân Viên"].ToString();
                 vbh.lblTenKH.Content = row["Tên Khách Hàng"].ToString();
                 vbh.lblNgayLapPhieu.Content = DateTime.Parse(row["Ngày Bảo Hành"].ToString()).ToShortDateString();
-                vbh.dtgBH.ItemsSource = phieubh.loadTenMH(mapnh).Tables[0].DefaultView;
+                vbh.dtgBH.ItemsSource = phieubh.loadTenMH(mapbh).Tables[0].DefaultView;
                 vbh.ShowDialog();
             }
         }

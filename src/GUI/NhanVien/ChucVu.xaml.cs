@@ -35,13 +35,13 @@ namespace QLLinhKien.GUI.NhanVien
         {
             // With no row selected, the edit dialog still opens, with an empty code and blank
             // fields.
-            string GetMaCV = "";
+            string macv = "";
             DataRowView selected = dtgChucVu.SelectedItem as DataRowView;
             if (selected != null)
             {
-                GetMaCV = selected.Row[0].ToString();
+                macv = selected.Row[0].ToString();
             }
-            ChucVuInput newWindow = new ChucVuInput(dtgChucVu, true, GetMaCV);
+            ChucVuInput newWindow = new ChucVuInput(dtgChucVu, true, macv);
             if (selected != null)
             {
                 newWindow.txtTenChucVu.Text = selected.Row[1].ToString();
@@ -78,7 +78,7 @@ namespace QLLinhKien.GUI.NhanVien
         }
           
 
-        private void button1_Click(object sender, RoutedEventArgs e)
+        private void btnTimKiem_Click(object sender, RoutedEventArgs e)
         {
             // Each search starts from a fresh full load. An empty box skips its filter, and when
             // both are filled the second narrows the first. The column names must match the loaded
