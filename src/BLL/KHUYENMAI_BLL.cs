@@ -89,12 +89,12 @@ namespace QLLinhKien.BLL
             getData.MyExecuteNonQuery("updateKM", myPram);
         }
 
-        public void deleteKM(string mamh, string ngaybatdau, string ngaykethuc)
+        public void deleteKM(string mamh, string ngaybatdau, string ngayketthuc)
         {
             SqlParameter[] myPram = new SqlParameter[3];
             myPram[0] = new SqlParameter("@mamh", mamh);
             myPram[1] = new SqlParameter("@ngaybatdau", DateTime.Parse(ngaybatdau));
-            myPram[2] = new SqlParameter("@ngayketthuc", DateTime.Parse(ngaykethuc));
+            myPram[2] = new SqlParameter("@ngayketthuc", DateTime.Parse(ngayketthuc));
             getData.MyExecuteNonQuery("deleteKM", myPram);
         }
 
@@ -117,11 +117,11 @@ namespace QLLinhKien.BLL
             for (int i = 0; i < lstMaMH.Count; i++)
             {
                 // The first code starts the list and later ones are appended after commas. For
-                // example, codes 3 and 7 give "3,7".
+                // example, codes 'MH003' and 'MH007' give "'MH003','MH007'".
                 if (mangma == "") mangma = lstMaMH[0];
                 else mangma = mangma + "," + lstMaMH[i];
             }
-            // The codes are inserted unquoted into the IN list.
+            // GetIndex quotes each code, so the list goes straight into the IN clause.
             string sql = "select MATHANG.MaMH as [Mã MH], TenMH as [Tên Mặt Hàng], convert(varchar,NgayBatDau,103) [Khuyến Mãi Từ], convert(varchar,NgayKetThuc,103) as [Khuyến Mãi Đến], GiamGia as [Giảm Giá] from KHUYENMAI inner join MATHANG on MATHANG.MaMH = KHUYENMAI.MaMH where MATHANG.MaMH in (" + mangma + ")";
             try
             {

@@ -8,7 +8,7 @@ using Xunit;
 namespace QLLinhKien.Tests
 {
     /// <summary>
-    /// The jobs of the business classes of the first commit, and the rules of Utility that they rest on.
+    /// The queries and saves of the business classes, and the rules of Utility that they rest on.
     /// </summary>
     public class DataLayerTests : DatabaseTest
     {
