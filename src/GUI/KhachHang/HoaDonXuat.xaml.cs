@@ -48,10 +48,9 @@ namespace QLLinhKien.GUI.KhachHang
             CrystalDecisions.CrystalReports.Engine.ReportDocument report = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
             report.Load(@"..\..\CrystalReport\PhieuXuat.rpt");
             report.SetDataSource(dts);
-            CrystalDecisions.Shared.ExportFormatType format = (CrystalDecisions.Shared.ExportFormatType)Enum.Parse(typeof(CrystalDecisions.Shared.ExportFormatType), "PortableDocFormat");
             // The PDF is written to the working directory. For code PX01 the file is named
             // "PhieuXuat_ 'PX01'.pdf", quotes and space included.
-            report.ExportToDisk(format, "PhieuXuat_ '" + strMaPX + "'.pdf");
+            report.ExportToDisk(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, "PhieuXuat_ '" + strMaPX + "'.pdf");
             report.Dispose();
         }
     }

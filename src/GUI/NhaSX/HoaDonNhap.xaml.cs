@@ -62,10 +62,8 @@ namespace QLLinhKien.GUI.NhaSX
             (crystalReportsViewer1.ViewerCore.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument)?.Dispose();
             crystalReportsViewer1.ViewerCore.ReportSource = rpt;
             crystalReportsViewer1.ToggleSidePanel = SidePanelKind.None;
-            // Parsing by name gives the same value as ExportFormatType.PortableDocFormat.
-            CrystalDecisions.Shared.ExportFormatType format = (CrystalDecisions.Shared.ExportFormatType)Enum.Parse(typeof(CrystalDecisions.Shared.ExportFormatType), "PortableDocFormat");
             // The file name has no folder, so the PDF lands in the working directory.
-            rpt.ExportToDisk(format, "PhieuNhap_ '" + strMaPN + "'.pdf");
+            rpt.ExportToDisk(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, "PhieuNhap_ '" + strMaPN + "'.pdf");
         }
     }
 }

@@ -74,8 +74,7 @@ namespace QLLinhKien.GUI.ThongKe
             report.Load(@"..\..\CrystalReport\BaoCaoDoanhThu.rpt");
             report.SetDataSource(ds);
             
-            ExportFormatType exportFormat = (ExportFormatType)Enum.Parse(typeof(ExportFormatType), "PortableDocFormat");
-            report.ExportToDisk(exportFormat,"DoanhThu.pdf");
+            report.ExportToDisk(ExportFormatType.PortableDocFormat,"DoanhThu.pdf");
             report.Dispose();
         }
     }
